@@ -528,6 +528,7 @@ public class UIMain : MonoBehaviour {
     #endregion
 
     public virtual IEnumerator UpdateLeaderboard() {
+        panel_leaderboard.SetActive(true);
         WWW www = new WWW("http://www.studio-site.example/game/leaderboard.php");//request leaderboard
         yield return www;
 
