@@ -21,10 +21,7 @@ public class LeaderboardTests : SceneTest {
 			SavePlayer ();
 			PlayerPrefs.SetString ("leaderboard_industry_name", "Coaching");
 			StartGame ();
-			Kick ("SensorGoal");
-			Kick ("sensor_miss");
-			Kick ("sensor_miss");
-			string said = Kick ("sensor_miss");
+			string said = ScoreOneAndLose ();
 			Assert.Contains ("?action=submit&name=Kim&email=kim%40example.org&industry=Coaching&score=1&ios=0", said);
 			Assert.DoesNotContain ("no response", said);
 			Assert.True (Shown ("button_quit"));

@@ -45,10 +45,7 @@ public class RuleTests : SceneTest {
 	public void AScoreNotAboveTheHighScoreIsNotSent () {
 		PlayerPrefs.SetInt ("high_score", 1);
 		StartGame ();
-		Kick ("SensorGoal");
-		for (int i = 0; i < 2; i++)
-			Kick ("sensor_miss");
-		string said = Kick ("sensor_miss");
+		string said = ScoreOneAndLose ();
 		Assert.Equal ("YOU SCORED", TextOf ("text_scored").text);
 		Assert.Equal (Color.white, TextOf ("text_scored").color);
 		Assert.Equal ("pixel_red", Find ("text_scored_bg").GetComponent<Image> ().overrideSprite.name);
@@ -65,9 +62,7 @@ public class RuleTests : SceneTest {
 		StartGame ();
 		for (int i = 1; i <= 5; i++)
 			PlayerPrefs.SetInt ("locked_" + i, 1);
-		Kick ("SensorGoal");
-		for (int i = 0; i < 3; i++)
-			Kick ("sensor_miss");
+		ScoreOneAndLose ();
 		Assert.Equal (saved + 1, PlayerPrefs.GetInt ("total_score"));
 		Assert.Equal (unlocked, Enumerable.Range (1, 5).Count (i => PlayerPrefs.GetInt ("locked_" + i) == 0));
 	}

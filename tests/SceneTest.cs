@@ -54,6 +54,14 @@ public abstract class SceneTest : IDisposable {
 
 	protected string Kick (string sensor) { return Play ("flick 0 0 0 100", sensor + " OnTriggerEnter"); }
 
+	// A goal, then the three starting balls missed: game over with a score of 1. Answers the last kick's output.
+	protected string ScoreOneAndLose () {
+		Kick ("SensorGoal");
+		Kick ("sensor_miss");
+		Kick ("sensor_miss");
+		return Kick ("sensor_miss");
+	}
+
 	protected static GameObject Find (string name) { return Host.Find (name); }
 	protected static bool Shown (string name) { return Host.Visible (Host.Find (name)); }
 	protected static Text TextOf (string name) { return Find (name).GetComponent<Text> (); }
