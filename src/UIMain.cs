@@ -495,13 +495,13 @@ public class UIMain : MonoBehaviour {
             PlayerPrefs.SetString("leaderboard_industry_name", leaderboard_industry_name);
         }
 
-        PlayerPrefs.SetString("leaderboard_name", leaderboard_name);
-        PlayerPrefs.SetString("leaderboard_email", leaderboard_email);
-        high_score = 0;
-        total_score = 0;
-        PlayerPrefs.SetInt("high_score", 0);
-        PlayerPrefs.SetInt("total_score", 0);
         if (VerifyEmailAddress(leaderboard_email)) {
+            PlayerPrefs.SetString("leaderboard_name", leaderboard_name);
+            PlayerPrefs.SetString("leaderboard_email", leaderboard_email);
+            high_score = 0;
+            total_score = 0;
+            PlayerPrefs.SetInt("high_score", 0);
+            PlayerPrefs.SetInt("total_score", 0);
             text_submit_message.active = false;
             panel_submit.SetActive(false);
         } else
@@ -576,6 +576,8 @@ public class UIMain : MonoBehaviour {
         hits++;
         if (hits == 3 && ball_count < play_balls.Length)
             ball_count++;
+        if (hits == 3)
+            hits = 0;
         UpdateBalls();
     }
 

@@ -38,6 +38,8 @@ public class JobTests : SceneTest {
 
 		Play ("type input_name Kim Lee", "type input_email kim.lee", "type input_industry Rugby coaching", "UI ButtonSubmitOK");
 		Assert.True (Shown ("text_submit_message"));
+		Assert.Equal ("kim@example.org", PlayerPrefs.GetString ("leaderboard_email"));
+		Assert.Equal (9, PlayerPrefs.GetInt ("high_score"));
 		Play ("type input_email kim@lee.org", "UI ButtonSubmitOK");
 		Assert.False (Shown ("panel_submit"));
 		Assert.Equal ("Kim Lee", PlayerPrefs.GetString ("leaderboard_name"));
