@@ -574,10 +574,11 @@ public class UIMain : MonoBehaviour {
         sensor_miss.SetActive(false);
         scored = true;
         hits++;
-        if (hits == 3 && ball_count < play_balls.Length)
-            ball_count++;
-        if (hits == 3)
+        if (hits == 3) {
             hits = 0;
+            if (ball_count < play_balls.Length)
+                ball_count++;
+        }
         UpdateBalls();
     }
 
