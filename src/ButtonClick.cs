@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ButtonClick : MonoBehaviour {
 	
-	object scale;
+	Vector3 scale;
 	
 	void  Start (){
 		// Remember the resting scale so MouseUp can undo the 10% grow exactly instead of shrinking
@@ -24,7 +24,7 @@ public class ButtonClick : MonoBehaviour {
 	
 	void  MouseUp (){
 		print ("mouse up");
-		transform.localScale = (Vector3)scale;
+		transform.localScale = scale;
     	
 	}
 }

@@ -19,9 +19,7 @@ public class TwitterButton : MonoBehaviour {
 	}
 	
 	void  Click (){
-		string linkUrl = string.Empty;
-		
-             linkUrl = "http://flickrugby.example/share";
+		string linkUrl = "http://flickrugby.example/share";
         
 		// Login and post are called back to back; the post does not wait for the dialog to finish.
 		Prime31.TwitterCombo.showLoginDialog();

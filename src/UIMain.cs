@@ -200,15 +200,13 @@ public class UIMain : MonoBehaviour {
         text_wind.GetComponent<Text>().text = Mathf.Abs(temp).ToString();
 
         if (temp < 0) {
-            int y = 0;
             Quaternion inspector_rot = image_wind_arrow.transform.rotation;
-            inspector_rot.z = y;
+            inspector_rot.z = 0;
             image_wind_arrow.transform.rotation = inspector_rot;
             image_wind_arrow.active = true;
         } else if (temp > 0) {
-            int y = 180;
             Quaternion inspector_rot = image_wind_arrow.transform.rotation;
-            inspector_rot.z = y;
+            inspector_rot.z = 180;
             image_wind_arrow.transform.rotation = inspector_rot;
             image_wind_arrow.active = true;
         } else {
@@ -232,9 +230,8 @@ public class UIMain : MonoBehaviour {
                     hand.SetActive(false);
                     arrow.SetActive(false);
                 }
-                int y = (int)hand_y;
                 Vector3 new_pos = hand.transform.localPosition;
-                new_pos.y = y;
+                new_pos.y = hand_y;
                 hand.transform.localPosition = new_pos;
                 hand_count++;
             }
@@ -470,12 +467,10 @@ public class UIMain : MonoBehaviour {
     }
 
     public virtual bool VerifyEmailAddress(string address) {
-        string[] dot_split = null;
-        string[] mailDomain = null;
-        mailDomain = address.Split('@');
+        string[] mailDomain = address.Split('@');
 
         if (mailDomain.Length == 2) {
-            dot_split = mailDomain[1].Split('.');
+            string[] dot_split = mailDomain[1].Split('.');
             if (dot_split.Length >= 2) {
                 if (dot_split[dot_split.Length - 1].Length == 0)
                     return false; //If the Last Domain is Empty
@@ -586,17 +581,15 @@ public class UIMain : MonoBehaviour {
         sensor_miss.SetActive(false);
         if (object.Equals(name, "SensorGoal") && icon_perfect.active == false) {
             GetComponent<AudioSource>().PlayOneShot(audio_success);
-            float temp = 1;
             Color oldColor = icon_good.GetComponent<Image>().color;
-            oldColor.a = temp;
+            oldColor.a = 1;
             icon_good.GetComponent<Image>().color = oldColor;
             icon_good.SetActive(true);
             scored = true;
         }else {
             hits++;
-            float temp = 1;
             Color oldColor = icon_perfect.GetComponent<Image>().color;
-            oldColor.a = temp;
+            oldColor.a = 1;
             icon_perfect.GetComponent<Image>().color = oldColor;
             icon_perfect.SetActive(true);
             if (hits == 3) {
@@ -616,9 +609,8 @@ public class UIMain : MonoBehaviour {
         sensor_miss.SetActive(false);
         ball_count--;
         UpdateBalls();
-        float temp = 1;
         Color oldColor = icon_missed.GetComponent<Image>().color;
-        oldColor.a = temp;
+        oldColor.a = 1;
         icon_missed.GetComponent<Image>().color = oldColor;
         icon_missed.SetActive(true);
         if (ball_count <= 0) {
