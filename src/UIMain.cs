@@ -152,9 +152,9 @@ public class UIMain : MonoBehaviour {
 
     public virtual void Update() {
         if (icon_good.active == true && icon_perfect.active == false) {
-            float temp_good = icon_good.GetComponent<Image>().color.a + icon_goal_fade;
+            float alpha = icon_good.GetComponent<Image>().color.a + icon_goal_fade;
             Color oldColor = icon_good.GetComponent<Image>().color;
-            oldColor.a = temp_good;
+            oldColor.a = alpha;
             icon_good.GetComponent<Image>().color = oldColor;
 
             if (icon_good.GetComponent<Image>().color.a > 1)
@@ -166,9 +166,9 @@ public class UIMain : MonoBehaviour {
             }
         }
         if (icon_perfect.active == true) {
-            float temp_good = icon_perfect.GetComponent<Image>().color.a + icon_goal_fade;
+            float alpha = icon_perfect.GetComponent<Image>().color.a + icon_goal_fade;
             Color oldColor = icon_perfect.GetComponent<Image>().color;
-            oldColor.a = temp_good;
+            oldColor.a = alpha;
             icon_perfect.GetComponent<Image>().color = oldColor;
 
             if (icon_perfect.GetComponent<Image>().color.a > 1)
@@ -180,9 +180,9 @@ public class UIMain : MonoBehaviour {
             }
         }
         if (icon_missed.active == true) {
-            float temp_good = icon_missed.GetComponent<Image>().color.a + icon_goal_fade;
+            float alpha = icon_missed.GetComponent<Image>().color.a + icon_goal_fade;
             Color oldColor = icon_missed.GetComponent<Image>().color;
-            oldColor.a = temp_good;
+            oldColor.a = alpha;
             icon_missed.GetComponent<Image>().color = oldColor;
 
             if (icon_missed.GetComponent<Image>().color.a > 1)
@@ -194,17 +194,17 @@ public class UIMain : MonoBehaviour {
             }
         }
 
-        int temp = Mathf.RoundToInt(game.GetComponent<FlickManager>().hWindValue);
+        int wind = Mathf.RoundToInt(game.GetComponent<FlickManager>().hWindValue);
 
-        image_wind_rotate.transform.Rotate(new Vector3(0, 0, (temp * -1)));
-        text_wind.GetComponent<Text>().text = Mathf.Abs(temp).ToString();
+        image_wind_rotate.transform.Rotate(new Vector3(0, 0, (wind * -1)));
+        text_wind.GetComponent<Text>().text = Mathf.Abs(wind).ToString();
 
-        if (temp < 0) {
+        if (wind < 0) {
             Quaternion inspector_rot = image_wind_arrow.transform.rotation;
             inspector_rot.z = 0;
             image_wind_arrow.transform.rotation = inspector_rot;
             image_wind_arrow.active = true;
-        } else if (temp > 0) {
+        } else if (wind > 0) {
             Quaternion inspector_rot = image_wind_arrow.transform.rotation;
             inspector_rot.z = 180;
             image_wind_arrow.transform.rotation = inspector_rot;
