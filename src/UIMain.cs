@@ -577,9 +577,9 @@ public class UIMain : MonoBehaviour {
         UpdateBalls();
     }
 
-    public virtual void BallHit(object name) {
+    public virtual void BallHit(string name) {
         sensor_miss.SetActive(false);
-        if (object.Equals(name, "SensorGoal") && icon_perfect.active == false) {
+        if (name == "SensorGoal" && icon_perfect.active == false) {
             GetComponent<AudioSource>().PlayOneShot(audio_success);
             Color oldColor = icon_good.GetComponent<Image>().color;
             oldColor.a = 1;
