@@ -764,8 +764,4 @@ public class UIMain : MonoBehaviour {
     public virtual void ButtonUp(object _event) {
         print("button up");
     }
-
-    public virtual void Main() {
-
-    }
 }
